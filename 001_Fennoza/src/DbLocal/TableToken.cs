@@ -1,0 +1,14 @@
+using SQLite;
+
+namespace Fennoza.DbLocal
+{
+    public class TableToken
+    {
+        [PrimaryKey]
+        public string Token { get; set; }
+
+        public  string PlayerID { get; set; }
+
+    }
+
+}

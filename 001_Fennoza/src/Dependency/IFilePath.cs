@@ -1,0 +1,8 @@
+namespace Fennoza.Dependency
+{
+    public interface IFilePath
+    {
+        string GetPath();
+        string GetLenguages();
+    }
+}

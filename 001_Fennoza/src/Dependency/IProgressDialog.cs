@@ -1,0 +1,9 @@
+namespace Fennoza.Dependency
+{
+    public interface IProgressDialog
+    {
+        void ProgressDialogShow();
+
+        void ProgressDialogHide();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fennoza.Helpers
+{
+    public class Configuration
+    {
+        public static string BaseUrl = "http://api.example";
+    }
+}

@@ -1,0 +1,97 @@
+using Fennoza.Models;
+using System;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using System.Net;
+using System.Net.Http.Headers;
+
+namespace Fennoza.Services
+{
+    public class ServiceClient
+    {
+
+        public async Task<T> GetListAllWithParam<T>(string BaseUrl, string where)
+        {
+            try
+            {
+                if (string.IsNullOrEmpty(where))
+                {
+                    System.Console.WriteLine("where empty");
+                    return default(T);
+                }
+
+                //Configurar el cliente HTTP
+                HttpClient _client = new HttpClient();
+                _client.BaseAddress = new Uri(BaseUrl);
+                string urlFinal = where;
+
+                //Llamar al servicio Web
+                var result = await _client.GetAsync(urlFinal);
+
+                if (result.StatusCode == System.Net.HttpStatusCode.OK)
+                {
+                    return JsonConvert.DeserializeObject<T>(await result.Content.ReadAsStringAsync());
+                }
+
+            }
+            catch (Exception e)
+            {
+
+            }
+
+            return default(T);
+        }
+
+        
+    }
+
+    /// <summary>
+    /// Servicio de video llamadas, para llamar al servicio del Cliente especifico.
+    /// </summary>
+    public static class VideoCallService
+    {
+
+        private static string ApiKey = "00000000";
+        private static string ApiSecret = "YOUR_OPENTOK_API_SECRET";
+
+        /// <summary>
+        /// Método para generar un código de sesión de video llamada
+        /// </summary>
+        public static string CreateSessionToken()
+        {
+            var openTok = new global::OpenTokSDK.OpenTok(Convert.ToInt32(ApiKey), ApiSecret);
+            var session = openTok.CreateSession("", global::OpenTokSDK.MediaMode.ROUTED, global::OpenTokSDK.ArchiveMode.MANUAL);
+
+            return session.Id;
+        }
+
+        /// <summary>
+        /// Método para generar el código de llamada del usuario
+        /// </summary>
+        static string CreateUserToken(string token)
+        {
+            var openTok = new global::OpenTokSDK.OpenTok(Convert.ToInt32(ApiKey), ApiSecret);
+            return openTok.GenerateToken(sessionId: token, role: global::OpenTokSDK.Role.MODERATOR);
+        }
+
+        /// <summary>
+        /// Método para agregar los datos de conexión y llamar a la sala de video llamada
+        /// </summary>
+        public static bool InitSessionVideoLlamada(string sessionId)
+        {
+            var tokOpenService = Xamarin.Forms.OpenTok.Service.CrossOpenTok.Current;
+            tokOpenService.ApiKey = ApiKey;
+            tokOpenService.SessionId = sessionId;
+            tokOpenService.UserToken = CreateUserToken(sessionId);
+
+
+            if (!Xamarin.Forms.OpenTok.Service.CrossOpenTok.Current.CheckPermissions())
+            {
+                return InitSessionVideoLlamada(sessionId);
+            }
+
+            return Xamarin.Forms.OpenTok.Service.CrossOpenTok.Current.TryStartSession();
+        }
+    }
+}
