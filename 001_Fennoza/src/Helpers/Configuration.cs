@@ -2,6 +2,7 @@ namespace Fennoza.Helpers
 {
     public class Configuration
     {
-        public static string BaseUrl = "http://api.example";
+        // FENNOZA_BASEURL, when set, points the app at another web service.
+        public static string BaseUrl => System.Environment.GetEnvironmentVariable("FENNOZA_BASEURL") ?? "http://api.example";
     }
 }
