@@ -76,7 +76,8 @@ namespace Xamarin.Forms
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, Platform.Android.Platform.Resources>();
             SynchronizationContext.SetSynchronizationContext(Platform.Android.Platform.MainThread);
-            MessagingCenter.Subscribe<Page, AlertArguments>(activity, Page.AlertSignalName, (page, alert) =>
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(Platform.Android.Platform.MainThread, Page.AlertSignalName);
+            MessagingCenter.Subscribe<Page, AlertArguments>(Platform.Android.Platform.MainThread, Page.AlertSignalName, (page, alert) =>
             {
                 Platform.Android.Platform.Log.WriteLine("[ALERT] " + alert.Title + ": " + alert.Message);
                 alert.SetResult(true);
