@@ -43,7 +43,7 @@ namespace Fennoza.Phone
                 case "tap":
                 case "type":
                     if (words.Length > 1 && int.TryParse(words[1], out var n) && n >= 1 && n <= touchable.Count)
-                        touchable[n - 1](words.Length > 2 ? words[2] : "");
+                        touchable[n - 1](words[0] == "tap" ? null : words.Length > 2 ? words[2] : "");
                     else
                         output.WriteLine("nothing there");
                     break;
@@ -89,7 +89,7 @@ namespace Fennoza.Phone
                 case Entry entry:
                     var text = string.IsNullOrEmpty(entry.Text) ? "(" + entry.Placeholder + ")"
                         : entry.IsPassword ? new string('*', entry.Text.Length) : entry.Text;
-                    Touch(indent, "<entry> " + text, entry.IsEnabled, typed => entry.Text = typed);
+                    Touch(indent, "<entry> " + text, entry.IsEnabled, typed => entry.Text = typed ?? entry.Text);
                     return;
                 case Button button:
                     Touch(indent, "<button> " + button.Text, button.IsEnabled, _ => ((IButtonController)button).SendClicked());
