@@ -47,7 +47,10 @@ namespace Xamarin.Forms.OpenTok.Service
         // The session that TryStartSession started, null while none is on.
         public string StartedSessionId { get; private set; }
 
-        public bool CheckPermissions() => true;
+        // Whether the camera and microphone are granted; only a test refuses them.
+        public bool PermissionsGranted { get; set; } = true;
+
+        public bool CheckPermissions() => PermissionsGranted;
 
         public bool TryStartSession()
         {

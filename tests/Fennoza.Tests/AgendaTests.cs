@@ -47,9 +47,12 @@ namespace Fennoza.Tests
             using var run = new AppRun();
             run.Start();
             run.SignIn("medico");
+            run.Do("tap " + run.N("Ana Perez"));
             run.WebServiceDown();
 
-            Assert.Contains("[ALERT] Error: Intentelo mas tarde", run.Do("refresh"));
+            Assert.Contains("[ALERT] Error: Intentelo mas tarde", run.Do("tap " + run.N("Guardar")));
+            Assert.Contains("[ALERT] Error: Error al cerrar la visita, intente nuevamente", run.Do("tap " + run.N("Cerrar visita")));
+            Assert.Contains("[ALERT] Error: Intentelo mas tarde", run.Do("back", "refresh"));
         }
     }
 }

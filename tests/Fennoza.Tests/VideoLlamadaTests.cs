@@ -23,6 +23,10 @@ namespace Fennoza.Tests
             run.Store.llamadas.Last().token = "1_0_started";
             run.Do("menu");
             Assert.Contains("<button> Unirse a la Llamada", run.Do("tap " + run.N("Solicitar llamada")));
+            CrossOpenTok.Current.PermissionsGranted = false;
+            run.Do("tap 1");
+            CrossOpenTok.Current.PermissionsGranted = true;
+            Assert.NotEqual("1_0_started", CrossOpenTok.Current.StartedSessionId);
             run.Do("tap 1");
             Assert.Equal("1_0_started", CrossOpenTok.Current.StartedSessionId);
         }

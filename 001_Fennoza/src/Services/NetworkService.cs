@@ -22,16 +22,18 @@ namespace Fennoza.Services
                 }
 
                 //Configurar el cliente HTTP
-                HttpClient _client = new HttpClient();
-                _client.BaseAddress = new Uri(BaseUrl);
-                string urlFinal = where;
-
-                //Llamar al servicio Web
-                var result = await _client.GetAsync(urlFinal);
-
-                if (result.StatusCode == System.Net.HttpStatusCode.OK)
+                using (HttpClient _client = new HttpClient())
                 {
-                    return JsonConvert.DeserializeObject<T>(await result.Content.ReadAsStringAsync());
+                    _client.BaseAddress = new Uri(BaseUrl);
+                    string urlFinal = where;
+
+                    //Llamar al servicio Web
+                    var result = await _client.GetAsync(urlFinal);
+
+                    if (result.StatusCode == System.Net.HttpStatusCode.OK)
+                    {
+                        return JsonConvert.DeserializeObject<T>(await result.Content.ReadAsStringAsync());
+                    }
                 }
 
             }
@@ -88,7 +90,7 @@ namespace Fennoza.Services
 
             if (!Xamarin.Forms.OpenTok.Service.CrossOpenTok.Current.CheckPermissions())
             {
-                return InitSessionVideoLlamada(sessionId);
+                return false;
             }
 
             return Xamarin.Forms.OpenTok.Service.CrossOpenTok.Current.TryStartSession();

@@ -199,7 +199,7 @@ namespace Fennoza.ViewModels.MasterPrincipal.Agenda
 
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
 
-                if (result.StatusCode == 200)
+                if (result != null && result.StatusCode == 200)
                 {
                     IsEnabled = false;
                     App.MessageSuccess("Visita cerrada correctamente");
@@ -237,13 +237,13 @@ namespace Fennoza.ViewModels.MasterPrincipal.Agenda
 
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
 
-                if (result.StatusCode == 200)
+                if (result != null && result.StatusCode == 200)
                 {
                     IsEnabled = false;
                     return;
                 }
 
-                App.MessageError(result.Mensaje);
+                App.MessageError(result?.Mensaje ?? "Intentelo mas tarde");
             }
             catch (Exception e)
             {
