@@ -1,18 +1,21 @@
-using Xamarin.Forms;
+using Fennoza.DbLocal;
+using Fennoza.Helpers;
 using System;
+using System.Collections.ObjectModel;
+using Xamarin.Forms;
 
 namespace Fennoza.Views.Principal{
-	public partial class MenuPage : global::Xamarin.Forms.ContentPage {
-		public global::System.Collections.ObjectModel.ObservableCollection<global::Fennoza.Models.MenuLateral> ListMenuLateral;
+	public partial class MenuPage : ContentPage {
+		public ObservableCollection<Models.MenuLateral> ListMenuLateral;
 
-		private Fennoza.DbLocal.DbContext db = new Fennoza.DbLocal.DbContext();
+		private DbContext db = new DbContext();
 
 	public MenuPage() {
 			InitializeComponent();
-            Fennoza.Models.UsuarioModel u = db.GetUsuario();
-            ImageLogo.Source = Fennoza.Helpers.ImageConvert.ConvertToBase(u.Logo);
+            Models.UsuarioModel u = db.GetUsuario();
+            ImageLogo.Source = ImageConvert.ConvertToBase(u.Logo);
             this.BackgroundColor = Color.FromHex(u.Color);
-            LisMenu.BackgroundColor = Color.FromHex(u.Color);
+            ListMenu.BackgroundColor = Color.FromHex(u.Color);
             // Perfil "2" gets the professional menu; any other value, including null, gets the
             // user menu.
             if (u.Perfil=="2") PopulatingMenu(); else PopulatingMenuUsuario();
@@ -25,27 +28,27 @@ namespace Fennoza.Views.Principal{
                 // ItemSelected also fires when the selection is reset to null at the end of this
                 // handler, so that second call must return here.
                 if (e.SelectedItem == null) return;
-                var items = (Models.MenuLateral)e.SelectedItem;
+                var item = (Models.MenuLateral)e.SelectedItem;
                 // The ids are set by PopulatingMenu and PopulatingMenuUsuario; 0 signs out, 1 and
                 // 2 are professional pages, 20 requests a call.
-                if (items.id == 0)
+                if (item.id == 0)
                 {
                     // The stored user is deleted before the login page replaces MainPage, so the
                     // next start does not find a signed-in user.
                     db.DeleteUsuario();
                     Application.Current.MainPage = App.GetNavigationPage(new Session.LoginPage());
-                }else if(items.id == 1)
+                }else if(item.id == 1)
                 {
                     // The menu is closed before pushing, so the new page appears in the detail
                     // stack without the menu covering it.
                     App.MasterPageDetail.IsPresented = false;
                     ((NavigationPage)App.MasterPageDetail.Detail).Navigation.PushAsync(new MiAgenda.MiAgendaPage());
-                }else if (items.id == 2)
+                }else if (item.id == 2)
                 {
                     App.MasterPageDetail.IsPresented = false;
                     ((NavigationPage)App.MasterPageDetail.Detail).Navigation.PushAsync(new VideoLlamada.LlamadaPendientePage());
                 }
-                else if (items.id == 20)
+                else if (item.id == 20)
                 {
                     App.MasterPageDetail.IsPresented = false;
                     ((NavigationPage)App.MasterPageDetail.Detail).Navigation.PushAsync(new VideoLlamada.SolicitarLlamadaPage());
@@ -56,20 +59,20 @@ namespace Fennoza.Views.Principal{
         }
 
         private void PopulatingMenu() {
-            ListMenuLateral = new System.Collections.ObjectModel.ObservableCollection<Models.MenuLateral>();
+            ListMenuLateral = new ObservableCollection<Models.MenuLateral>();
             ListMenuLateral.Add(new Models.MenuLateral { TitleMenu = "Agenda", ImageMenu = "turnos.png", id = 1 });
             ListMenuLateral.Add(new Models.MenuLateral { TitleMenu = "Llamadas pendientes", ImageMenu = "llamadas.png", id = 2 });
             ListMenuLateral.Add(new Models.MenuLateral { TitleMenu = "Cerrar Sesion", ImageMenu = "salir.png", id = 0 });
-            LisMenu.ItemsSource = ListMenuLateral;
+            ListMenu.ItemsSource = ListMenuLateral;
         }
 
 
         private void PopulatingMenuUsuario()
         {
-            ListMenuLateral = new System.Collections.ObjectModel.ObservableCollection<Models.MenuLateral>();
+            ListMenuLateral = new ObservableCollection<Models.MenuLateral>();
             ListMenuLateral.Add(new Models.MenuLateral { TitleMenu = "Solicitar llamada", ImageMenu = "doctor.png", id = 20 });
             ListMenuLateral.Add(new Models.MenuLateral { TitleMenu = "Cerrar Sesion", ImageMenu = "salir.png", id = 0 });
-            LisMenu.ItemsSource = ListMenuLateral;
+            ListMenu.ItemsSource = ListMenuLateral;
         }
 	}
 }
