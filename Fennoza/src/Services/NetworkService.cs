@@ -5,6 +5,8 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using System.Net;
 using System.Net.Http.Headers;
+using OpenTokSDK;
+using Xamarin.Forms.OpenTok.Service;
 
 namespace Fennoza.Services
 {
@@ -25,12 +27,10 @@ namespace Fennoza.Services
                 using (HttpClient _client = new HttpClient())
                 {
                     _client.BaseAddress = new Uri(BaseUrl);
-                    string urlFinal = where;
-
                     //Llamar al servicio Web
-                    var result = await _client.GetAsync(urlFinal);
+                    var result = await _client.GetAsync(where);
 
-                    if (result.StatusCode == System.Net.HttpStatusCode.OK)
+                    if (result.StatusCode == HttpStatusCode.OK)
                     {
                         return JsonConvert.DeserializeObject<T>(await result.Content.ReadAsStringAsync());
                     }
@@ -62,8 +62,8 @@ namespace Fennoza.Services
         /// </summary>
         public static string CreateSessionToken()
         {
-            var openTok = new global::OpenTokSDK.OpenTok(Convert.ToInt32(ApiKey), ApiSecret);
-            var session = openTok.CreateSession("", global::OpenTokSDK.MediaMode.ROUTED, global::OpenTokSDK.ArchiveMode.MANUAL);
+            var openTok = new OpenTok(Convert.ToInt32(ApiKey), ApiSecret);
+            var session = openTok.CreateSession("", MediaMode.ROUTED, ArchiveMode.MANUAL);
 
             return session.Id;
         }
@@ -73,8 +73,8 @@ namespace Fennoza.Services
         /// </summary>
         static string CreateUserToken(string token)
         {
-            var openTok = new global::OpenTokSDK.OpenTok(Convert.ToInt32(ApiKey), ApiSecret);
-            return openTok.GenerateToken(sessionId: token, role: global::OpenTokSDK.Role.MODERATOR);
+            var openTok = new OpenTok(Convert.ToInt32(ApiKey), ApiSecret);
+            return openTok.GenerateToken(sessionId: token, role: Role.MODERATOR);
         }
 
         /// <summary>
@@ -82,18 +82,18 @@ namespace Fennoza.Services
         /// </summary>
         public static bool InitSessionVideoLlamada(string sessionId)
         {
-            var tokOpenService = Xamarin.Forms.OpenTok.Service.CrossOpenTok.Current;
+            var tokOpenService = CrossOpenTok.Current;
             tokOpenService.ApiKey = ApiKey;
             tokOpenService.SessionId = sessionId;
             tokOpenService.UserToken = CreateUserToken(sessionId);
 
 
-            if (!Xamarin.Forms.OpenTok.Service.CrossOpenTok.Current.CheckPermissions())
+            if (!tokOpenService.CheckPermissions())
             {
                 return false;
             }
 
-            return Xamarin.Forms.OpenTok.Service.CrossOpenTok.Current.TryStartSession();
+            return tokOpenService.TryStartSession();
         }
     }
 }
