@@ -28,8 +28,7 @@ namespace Fennoza.ViewModels.MasterPrincipal.Agenda
             {
                 return new Command<object>((item) =>
                 {
-                    string status = "2";
-                    CierraVisitaCommandExecuted(status);
+                    CierraVisitaCommandExecuted("2");
                 });
             }
             set
@@ -43,9 +42,7 @@ namespace Fennoza.ViewModels.MasterPrincipal.Agenda
             {
                 return new Command<object>((item) =>
                 {
-                   
-                    string status = "1";
-                    CierraVisitaCommandExecuted(status);
+                    CierraVisitaCommandExecuted("1");
                 });
             }
             set
@@ -59,8 +56,7 @@ namespace Fennoza.ViewModels.MasterPrincipal.Agenda
             {
                 return new Command<object>((item) =>
                 {
-                    MisMedicionesModel selected = item as MisMedicionesModel;
-                    GuardarMedicionesCommandExecuted(selected);
+                    GuardarMedicionesCommandExecuted(item as MisMedicionesModel);
                 });
             }
             set
@@ -105,7 +101,6 @@ namespace Fennoza.ViewModels.MasterPrincipal.Agenda
 
         public MisMedicionesPageViewModel(AgendaModel agenda)
         {
-            _agenda = new AgendaModel();
             _agenda = agenda;
 
             GetSubPlanUser();
@@ -121,16 +116,12 @@ namespace Fennoza.ViewModels.MasterPrincipal.Agenda
             IsBusy = true;
 
             ListSubPlan = new ObservableCollection<MisMedicionesModel>();
-            ListSubPlan.Clear();
 
-            ServiceClient serviceClient = new ServiceClient();
-            DbContext datasource = new DbContext();
-
-            var user = datasource.GetUsuario();
+            var user = new DbContext().GetUsuario();
 
             var url = "pnl/fennoza/ws_practicas_mediciones?client=" + user.Client + "&incidencia=" + _agenda.Incidencia;
 
-            var listMediciones = await serviceClient.GetListAllWithParam<List<MisMedicionesModel>>(Configuration.BaseUrl, url);
+            var listMediciones = await new ServiceClient().GetListAllWithParam<List<MisMedicionesModel>>(Configuration.BaseUrl, url);
 
             if(_agenda.Status == "1" || _agenda.Status == "2")
             {
@@ -186,13 +177,9 @@ namespace Fennoza.ViewModels.MasterPrincipal.Agenda
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
 
-                DbContext datasource = new DbContext();
+                var user = new DbContext().GetUsuario();
 
-                var user = datasource.GetUsuario();
-
-                ServiceClient serviceClient = new ServiceClient();
-
-                var result =  await serviceClient.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, "pnl/fennoza/ws_practicas_mediciones_close?client=" +
+                var result = await new ServiceClient().GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, "pnl/fennoza/ws_practicas_mediciones_close?client=" +
                                                                              user.Client + 
                                                                              "&incidencia=" + _agenda.Incidencia +
                                                                              "&status=" + status);
@@ -220,11 +207,7 @@ namespace Fennoza.ViewModels.MasterPrincipal.Agenda
             {
                 DependencyService.Get<IProgressDialog>().ProgressDialogShow();
 
-                DbContext datasource = new DbContext();
-
-                var user = datasource.GetUsuario();
-
-                ServiceClient serviceClient = new ServiceClient();
+                var user = new DbContext().GetUsuario();
 
                 string url = "pnl/fennoza/ws_practicas_mediciones_update?client=" +
                                 user.Client +
@@ -233,7 +216,7 @@ namespace Fennoza.ViewModels.MasterPrincipal.Agenda
                                 "&valores=" + Uri.EscapeDataString(selected.Valor ?? string.Empty) +
                                 "&comentarios=" + Uri.EscapeDataString(selected.Observaciones ?? string.Empty);
 
-                var result = await serviceClient.GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, url);
+                var result = await new ServiceClient().GetListAllWithParam<ResponseMessage>(Configuration.BaseUrl, url);
 
                 DependencyService.Get<IProgressDialog>().ProgressDialogHide();
 
