@@ -19,8 +19,7 @@ namespace Fennoza.Droid.Dependency
             {
                 // Returns the culture name such as "es-ES", or an empty string for the invariant
                 // culture.
-                var sLang = System.Globalization.CultureInfo.CurrentUICulture.Name;
-                return sLang;
+                return System.Globalization.CultureInfo.CurrentUICulture.Name;
             }
             catch (Exception)
             {
@@ -36,8 +35,7 @@ namespace Fennoza.Droid.Dependency
                 // Personal maps to the app's private files folder, so the database file needs no
                 // storage permission.
                 string docFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-                string libFolder = Path.Combine(docFolder, "fennoza.db3");
-                return libFolder;
+                return Path.Combine(docFolder, "fennoza.db3");
             }
             catch (Exception)
             {
