@@ -15,9 +15,9 @@ namespace Fennoza.Helpers
             {
 
                 //data:image/png;base64,
-                string[] parts1 = System.Text.RegularExpressions.Regex.Split(file, "base64,");
+                string[] parts = System.Text.RegularExpressions.Regex.Split(file, "base64,");
 
-                image = ImageSource.FromStream(() => new MemoryStream(System.Convert.FromBase64String(parts1[1])));
+                image = ImageSource.FromStream(() => new MemoryStream(System.Convert.FromBase64String(parts[1])));
             }
 
             return image;
